@@ -110,6 +110,10 @@ namespace BelroBex
         public override void Update()
         {
             int currentFrame = ScreenFramesElapsed;
+            if (ScreenFramesElapsed == 0)
+            {
+                Load();
+            }
 
             if (IsActive && !mapDisplay.Active)
             {
