@@ -92,14 +92,52 @@ namespace BelroBex.Tests
             return PaletteManager.PaletteSwap.Parameters[parameter].GetValueVector4();
         }
 
-        // The colour on screen of the 160x144 picture's pixel (x, y), after the palette.
-        public static Color Pixel(int x, int y)
+        // Whether the 160x144 picture's pixel (x, y) is shown on screen in this colour, after the palette.
+        public static void AssertPixel(Vector4 color, int x, int y)
         {
             Game.DrawFrame();
             Rectangle window = Globals.RenderWindow;
             Color[] pixel = new Color[1];
             Game.GraphicsDevice.GetBackBufferData(new Rectangle(window.X + x * window.Width / 160, window.Y + y * window.Height / 144, 1, 1), pixel, 0, 1);
-            return pixel[0];
+            Assert.True(Vector4.Distance(color, pixel[0].ToVector4()) < 0.01f, pixel[0] + " is not " + color);
+        }
+
+        public static Rectangle Head
+        {
+            get { return Luka().Blocks[0].rect; }
+        }
+
+        public static void Hold(ref bool key, int frames)
+        {
+            key = true;
+            Step(frames);
+            key = false;
+        }
+
+        public static void Walk(int toHeadX)
+        {
+            for (int i = 0; i < 300 && Head.X != toHeadX; i++)
+            {
+                if (Head.X < toHeadX)
+                {
+                    Hold(ref InputManager.Right, 1);
+                }
+                else
+                {
+                    Hold(ref InputManager.Left, 1);
+                }
+            }
+        }
+
+        // Down on shape trigger 5, then the head walks onto the door trigger, and on through the door.
+        public static void ThroughTheDoor()
+        {
+            ToPlatformer();
+            Walk(64);
+            Tap(ref InputManager.Down, ref InputManager.Down_HasBeenPressed);
+            Step(60);
+            Walk(184);
+            Step(10);
         }
     }
 }

@@ -27,13 +27,13 @@ namespace BelroBex.Tests
 
             Play.StepUntil(() => AudioManager.soundInstance != null);
             Assert.Equal(SoundState.Playing, AudioManager.soundInstance.State);
-            Assert.Equal(new Color(48, 98, 48), Play.Pixel(64, 70));
+            Play.AssertPixel(new Vector4(0.188f, 0.384f, 0.188f, 1f), 64, 70);
 
             InputManager.Down = true;
             Play.Step();
             InputManager.Down = false;
             Assert.Equal(new Vector4(1f, 0f, 0f, 1f), Play.Shown("PaletteColor1"));
-            Assert.Equal(new Color(255, 0, 0), Play.Pixel(2, 2));
+            Play.AssertPixel(new Vector4(1f, 0f, 0f, 1f), 2, 2);
 
             Play.StepUntil(() => Play.Shown(ScreenManager.titleScreen));
             Assert.False(ScreenManager.introductionScreen.IsActive);
@@ -48,7 +48,7 @@ namespace BelroBex.Tests
             Play.Tap(ref InputManager.Down, ref InputManager.Down_HasBeenPressed);
             Play.Tap(ref InputManager.Confirm, ref InputManager.Confirm_HasBeenPressed);
             Assert.Equal(new Vector4(0.424f, 0.424f, 0.306f, 1f), Play.Shown("PaletteColor4"));
-            Assert.Equal(new Color(108, 108, 78), Play.Pixel(2, 2));
+            Play.AssertPixel(new Vector4(0.424f, 0.424f, 0.306f, 1f), 2, 2);
 
             Play.Tap(ref InputManager.Down, ref InputManager.Down_HasBeenPressed);
             Play.Tap(ref InputManager.Confirm, ref InputManager.Confirm_HasBeenPressed);
