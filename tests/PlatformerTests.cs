@@ -74,6 +74,20 @@ namespace BelroBex.Tests
         }
 
         [Fact]
+        public void ADoorTriggerLeavesItsDoorShutUnderAHeadInAnotherShape()
+        {
+            Play.ToPlatformer();
+            Play.Luka().SetShape(4);
+            Play.Step(60);
+
+            Play.Walk(112);
+            Assert.Equal(new Point(112, 112), Play.Head.Location);
+            Play.Walk(184);
+            Assert.Equal(144, Play.Head.X);
+            Assert.True(GameData.CurrentSession.Triggers[0]);
+        }
+
+        [Fact]
         public void OnTheSecondScreenContinuePointsCollectiblesPaletteTriggersAndSpikes()
         {
             Play.ThroughTheDoor();
@@ -81,7 +95,9 @@ namespace BelroBex.Tests
             Assert.Equal(5, GameData.CurrentSession.LastShape);
             Assert.Equal(new Vector4(0.22f, 0.88f, 0.88f, 1f), Play.Shown("PaletteColor1"));
 
+            Play.AssertPixel(new Vector4(0.03f, 0.1f, 0.4f, 1f), 44, 124);
             Play.Walk(240);
+            Play.AssertPixel(new Vector4(0.22f, 0.88f, 0.88f, 1f), 44, 124);
             Assert.True(GameData.CurrentSession.GravitySwap && GameData.CurrentSession.AirDash && GameData.CurrentSession.TrueForm);
             Assert.True(GameData.CurrentSession.collectibles.Take(3).All(taken => taken));
 
