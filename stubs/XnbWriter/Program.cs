@@ -96,29 +96,13 @@ static byte[] Effect(string source)
     writer.Write(vectors.Count + 1);
     foreach (string name in vectors)
     {
-        writer.Write((byte)1);
-        writer.Write((byte)3);
-        writer.Write(name);
-        writer.Write("");
-        writer.Write(0);
-        writer.Write((byte)1);
-        writer.Write((byte)4);
-        writer.Write(0);
-        writer.Write(0);
+        WriteParameter(writer, 1, 3, name, 1, 4);
         for (int j = 0; j < 4; j++)
         {
             writer.Write(0f);
         }
     }
-    writer.Write((byte)3);
-    writer.Write((byte)7);
-    writer.Write(sampler);
-    writer.Write("");
-    writer.Write(0);
-    writer.Write((byte)0);
-    writer.Write((byte)0);
-    writer.Write(0);
-    writer.Write(0);
+    WriteParameter(writer, 3, 7, sampler, 0, 0);
 
     // One technique with one pass: no vertex shader of its own (SpriteBatch keeps its own), the pixel shader, no states.
     writer.Write(1);
@@ -141,4 +125,18 @@ static byte[] Effect(string source)
     effect.Write(stream.ToArray());
     effect.Flush();
     return content.ToArray();
+}
+
+// A parameter's header: class, type, name, no semantic or annotations, its size, no elements or members.
+static void WriteParameter(BinaryWriter writer, byte parameterClass, byte type, string name, byte rows, byte columns)
+{
+    writer.Write(parameterClass);
+    writer.Write(type);
+    writer.Write(name);
+    writer.Write("");
+    writer.Write(0);
+    writer.Write(rows);
+    writer.Write(columns);
+    writer.Write(0);
+    writer.Write(0);
 }
