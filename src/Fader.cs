@@ -83,6 +83,7 @@ namespace BelroBex
 
                 if (fadeTo==true && AlphaValue == 0)
                 {
+                    fadeTo = false;
                     FadingScreen.Deactivate();
                     FadeIn(ScreenToFadeTo);
                     ScreenToFadeTo.Activate();

@@ -477,11 +477,16 @@ namespace BelroBex
                             {
                                 if (ScreenManager.platformerScreen.doorBlocks[k].Visible() == true)
                                 {
-                                    if (ScreenManager.platformerScreen.doorBlocks[k].rect.X == (column) * 8 + 8 && ScreenManager.platformerScreen.doorBlocks[k].rect.Y == (row) * 8 + 8)
+                                    if (ScreenManager.platformerScreen.doorBlocks[k].rect.X == (column) * 8 + 8 && (ScreenManager.platformerScreen.doorBlocks[k].rect.Y == (row) * 8 + 8 || ScreenManager.platformerScreen.doorBlocks[k].rect.Y == (row) * 8))
                                     {
                                         return true;
                                     }
                                 }
+                            }
+
+                            if (map.Layers[1].Tiles[column + 1, row] != null)
+                            {
+                                return true;
                             }
 
                             if (map.Layers[1].Tiles[column + 1, row + 1] != null)
@@ -528,11 +533,16 @@ namespace BelroBex
                             {
                                 if (ScreenManager.platformerScreen.doorBlocks[k].Visible() == true)
                                 {
-                                    if (ScreenManager.platformerScreen.doorBlocks[k].rect.X == (column) * 8 && ScreenManager.platformerScreen.doorBlocks[k].rect.Y == (row) * 8 + 8)
+                                    if (ScreenManager.platformerScreen.doorBlocks[k].rect.X == (column) * 8 && (ScreenManager.platformerScreen.doorBlocks[k].rect.Y == (row) * 8 + 8 || ScreenManager.platformerScreen.doorBlocks[k].rect.Y == (row) * 8))
                                     {
                                         return true;
                                     }
                                 }
+                            }
+
+                            if (map.Layers[1].Tiles[column, row] != null)
+                            {
+                                return true;
                             }
 
                             if (map.Layers[1].Tiles[column, row + 1] != null)

@@ -57,6 +57,10 @@ namespace BelroBex
         {
             IsPlaying = false;
             soundEffectInstance.Pause();
+            if (HasIntro == true)
+            {
+                soundEffectInstanceLoop.Pause();
+            }
         }
 
         public void Update()

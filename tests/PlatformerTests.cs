@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using BelroBex;
 using Microsoft.Xna.Framework;
 using Xunit;
@@ -71,6 +72,41 @@ namespace BelroBex.Tests
             Play.Walk(184);
             Assert.Equal(1, Level.PlayerScreenX());
             Assert.Equal(160, Globals.Camera.X);
+        }
+
+        // Jumping with an arrow held, past a solid tile put for the jump into the level's solid layer.
+        static void JumpPast(Point tile, ref bool arrow)
+        {
+            xTile.Layers.Layer solid = ((xTile.Map)typeof(PlatformerScreen).GetField("map", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Level)).Layers[1];
+            Rectangle rect = new Rectangle(tile.X * 8, tile.Y * 8, 8, 8);
+            solid.Tiles[tile.X, tile.Y] = solid.Tiles[0, 0];
+            try
+            {
+                Play.Tap(ref InputManager.Confirm, ref InputManager.Confirm_HasBeenPressed);
+                InputManager.Confirm = true;
+                arrow = true;
+                for (int i = 0; i < 40; i++)
+                {
+                    Play.Step();
+                    Assert.DoesNotContain(Play.Luka().Blocks, b => b.rect.Intersects(rect));
+                }
+            }
+            finally
+            {
+                InputManager.Confirm = false;
+                arrow = false;
+                solid.Tiles[tile.X, tile.Y] = null;
+            }
+        }
+
+        [Fact]
+        public void ATileLevelWithLukasTopBlockMidJumpStopsHimEitherWay()
+        {
+            Play.ToPlatformer();
+            JumpPast(new Point(7, 8), ref InputManager.Right);
+            Play.Step(40);
+            Play.Walk(100);
+            JumpPast(new Point(8, 8), ref InputManager.Left);
         }
 
         [Fact]

@@ -27,6 +27,8 @@ namespace BelroBex.Tests
 
             Play.StepUntil(() => AudioManager.soundInstance != null);
             Assert.Equal(SoundState.Playing, AudioManager.soundInstance.State);
+            AudioManager.PlaySE(14);
+            Assert.Equal(SoundState.Playing, AudioManager.soundInstance.State);
             Play.AssertPixel(new Vector4(0.188f, 0.384f, 0.188f, 1f), 64, 70);
 
             InputManager.Down = true;
@@ -73,6 +75,10 @@ namespace BelroBex.Tests
             Play.StepUntil(() => Play.Shown(ScreenManager.platformerScreen));
             Assert.Equal(new Vector4(0.059f, 0.22f, 0.059f, 1f), Play.Shown("PaletteColor4"));
             Assert.False(ScreenManager.titleScreen.IsActive);
+
+            ScreenManager.faderScreen.FadeOut(ScreenManager.platformerScreen);
+            Play.Step(100);
+            Assert.Equal(0, ScreenManager.faderScreen.AlphaValue);
         }
     }
 }

@@ -16,4 +16,6 @@ done
 $C -size 2x2 xc:"$D" Texture/Sprites/Particle.png
 # Tile sheets: 8x8 tiles in a row, tile N at x = 8N.
 $C -size 8x8 xc:"$B" xc:"$D" xc:"$L" xc:"$W" +append Texture/Map/Tiles.png
-sox -n -r 22050 -b 16 -c 1 Audio/SE/00.wav synth 0.25 square 880 vol 0.5
+for n in $(seq -w 0 14); do
+    sox -n -r 22050 -b 16 -c 1 "Audio/SE/$n.wav" synth 0.25 square 880 vol 0.5
+done
