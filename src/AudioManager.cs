@@ -15,7 +15,7 @@ namespace BelroBex
 
         public static void LoadContent()
         {
-            for (int t = 0; t <= 14; t++)
+            for (int t = 0; t < soundEffect.Length; t++)
             {
                 if (t<10)
                 {
