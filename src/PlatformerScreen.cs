@@ -131,8 +131,8 @@ namespace BelroBex
                 {
                     shapeTriggers[i].Update();
                 }
-                Globals.Camera.X = (float)(160 * (Luka.Blocks[0].rect.X / 160));
-                Globals.Camera.Y = (float)(144 * (Luka.Blocks[0].rect.Y / 144));
+                Globals.Camera.X = 160 * (Luka.Blocks[0].rect.X / 160);
+                Globals.Camera.Y = 144 * (Luka.Blocks[0].rect.Y / 144);
                 mapRect.X = (int)Globals.Camera.X;
                 mapRect.Y = (int)Globals.Camera.Y;
             }

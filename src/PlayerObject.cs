@@ -638,7 +638,7 @@ namespace BelroBex
                 // if SPACE is being held, you jump higher 
                 if (!InputManager.Confirm)
                 {
-                    JumpRemaining = (int)((float)JumpRemaining * 0.75);
+                    JumpRemaining = (int)(JumpRemaining * 0.75);
                 }
 
                 if (AirDashRemaining <= 0)
@@ -662,7 +662,7 @@ namespace BelroBex
 
                         // Checks if player is jumping, reduces speed so it goes from full speed down to nothing.
                         // Don't Apply Jumping when there is a Wall
-                        for (int i = (int)(JumpRemaining / 3); i > 0; i--)
+                        for (int i = JumpRemaining / 3; i > 0; i--)
                         {
                             if (!CheckCollisions(0))
                             {
@@ -694,7 +694,7 @@ namespace BelroBex
 
                         // Checks if player is jumping, reduces speed so it goes from full speed down to nothing.
                         // Don't Apply Jumping when there is a Wall
-                        for (int i = (int)(JumpRemaining / 3); i > 0; i--)
+                        for (int i = JumpRemaining / 3; i > 0; i--)
                         {
                             if (!CheckCollisions(1))
                             {
@@ -712,7 +712,7 @@ namespace BelroBex
                 // Air Dash Ability Code
                 if (LastDirection)
                 {
-                    for (int i = (int)(AirDashRemaining / 3); i > 0; i--)
+                    for (int i = AirDashRemaining / 3; i > 0; i--)
                     {
                         if (!CheckCollisions(2))
                         {
@@ -736,7 +736,7 @@ namespace BelroBex
                 }
                 else
                 {
-                    for (int i = (int)(AirDashRemaining / 3); i > 0; i--)
+                    for (int i = AirDashRemaining / 3; i > 0; i--)
                     {
                         if (!CheckCollisions(3))
                         {
