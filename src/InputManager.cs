@@ -51,8 +51,6 @@ namespace BelroBex
             X = false;
             LB = false;
             RB = false;
-
-            KeyboardState ks = Keyboard.GetState();
         }
 
         public static bool Once_Confirm()

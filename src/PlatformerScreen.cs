@@ -109,7 +109,6 @@ namespace BelroBex
         #region Screen Functions
         public override void Update()
         {
-            int currentFrame = ScreenFramesElapsed;
             if (ScreenFramesElapsed == 0)
             {
                 Load();

@@ -562,8 +562,7 @@ namespace BelroBex
             {
                 if (CheckCollisions(1) && JumpRemaining <= 0)
                 {
-                    JumpRemaining = 0;
-                    JumpRemaining += JumpStrength;
+                    JumpRemaining = JumpStrength;
                 }
                 else if (GameData.CurrentSession.AirDash)
                 {
@@ -574,8 +573,7 @@ namespace BelroBex
             {
                 if (CheckCollisions(0) && JumpRemaining <= 0)
                 {
-                    JumpRemaining = 0;
-                    JumpRemaining += JumpStrength;
+                    JumpRemaining = JumpStrength;
                 }
                 else if (GameData.CurrentSession.AirDash)
                 {
@@ -588,8 +586,7 @@ namespace BelroBex
         {
             if (AirDashRemaining <= 0)
             {
-                AirDashRemaining = 0;
-                AirDashRemaining += AirDashStrength;
+                AirDashRemaining = AirDashStrength;
             }
         }
 

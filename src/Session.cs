@@ -27,8 +27,7 @@ namespace BelroBex
             Triggers = new List<bool>();
             for (int i = 0; i < 8; i++)
             {
-                Triggers.Add(false);
-                Triggers[i] = true;
+                Triggers.Add(true);
             }
 
             for (int y = 0; y < 8; y++)
