@@ -56,7 +56,7 @@ namespace BelroBex
                                 shapeTriggers.Add(new ShapeTriggerBlock(x * 8, y * 8, map.Layers[3].Tiles[x, y].TileIndex));
                                 break;
                             case "Collectables":
-                                collectibles.Add(new CollectibleBlock(x * 8, y * 8, ScreenManager.platformerScreen.map.Layers[3].Tiles[x, y].TileIndex));
+                                collectibles.Add(new CollectibleBlock(x * 8, y * 8, map.Layers[3].Tiles[x, y].TileIndex));
                                 collectibles.Last().framesElapsed = new Random(collectibles.Count()).Next(0, 1000);
                                 break;
                             case "Spikes":
