@@ -297,13 +297,13 @@ namespace BelroBex
         }
 
         // Handles collisions for all 4 directions
-        public bool CheckCollisions(int direction)
+        public bool CheckCollisions(Direction direction)
         {
             CheckTriggers();
 
             switch (direction)
             {
-                case 0://UP
+                case Direction.North://UP
 
                     for (int i = 0; i < (Blocks.Count()); i++)
                     {
@@ -371,7 +371,7 @@ namespace BelroBex
                     }
                     break;
 
-                case 1://DOWN
+                case Direction.South://DOWN
 
                     for (int i = 0; i < (Blocks.Count()); i++)
                     {
@@ -441,7 +441,7 @@ namespace BelroBex
                     }
                     break;
 
-                case 2://RIGHT
+                case Direction.East://RIGHT
 
                     for (int i = 0; i < (Blocks.Count()); i++)
                     {
@@ -497,7 +497,7 @@ namespace BelroBex
                     }
                     break;
 
-                case 3://LEFT
+                case Direction.West://LEFT
 
                     for (int i = 0; i < (Blocks.Count()); i++)
                     {
@@ -560,7 +560,7 @@ namespace BelroBex
         {
             if (!GravitySwapped)
             {
-                if (CheckCollisions(1) && JumpRemaining <= 0)
+                if (CheckCollisions(Direction.South) && JumpRemaining <= 0)
                 {
                     JumpRemaining = JumpStrength;
                 }
@@ -571,7 +571,7 @@ namespace BelroBex
             }
             else
             {
-                if (CheckCollisions(0) && JumpRemaining <= 0)
+                if (CheckCollisions(Direction.North) && JumpRemaining <= 0)
                 {
                     JumpRemaining = JumpStrength;
                 }
@@ -597,7 +597,7 @@ namespace BelroBex
                 LastDirection = false;
                 for (int i = Weight; i > 0; i--)
                 {
-                    if (!CheckCollisions(3))
+                    if (!CheckCollisions(Direction.West))
                     {
                         for (int j = 0; j < (Blocks.Count()); j++)
                         {
@@ -616,7 +616,7 @@ namespace BelroBex
                 LastDirection = true;
                 for (int i = Weight; i > 0; i--)
                 {
-                    if (!CheckCollisions(2))
+                    if (!CheckCollisions(Direction.East))
                     {
                         for (int j = 0; j < (Blocks.Count()); j++)
                         {
@@ -646,7 +646,7 @@ namespace BelroBex
                         for (int i = Weight + 1; i > 0; i--)
                         {
                             // Don't Apply Gravity when there is a Wall
-                            if (!CheckCollisions(1))
+                            if (!CheckCollisions(Direction.South))
                             {
                                 // Apply Gravity
                                 for (int j = 0; j < (Blocks.Count()); j++)
@@ -661,7 +661,7 @@ namespace BelroBex
                         // Don't Apply Jumping when there is a Wall
                         for (int i = JumpRemaining / 3; i > 0; i--)
                         {
-                            if (!CheckCollisions(0))
+                            if (!CheckCollisions(Direction.North))
                             {
                                 // Apply Jumping
                                 for (int j = 0; j < (Blocks.Count()); j++)
@@ -678,7 +678,7 @@ namespace BelroBex
                         for (int i = Weight + 1; i > 0; i--)
                         {
                             // Don't Apply Gravity when there is a Wall
-                            if (!CheckCollisions(0))
+                            if (!CheckCollisions(Direction.North))
                             {
                                 // Apply Gravity
                                 for (int j = 0; j < (Blocks.Count()); j++)
@@ -693,7 +693,7 @@ namespace BelroBex
                         // Don't Apply Jumping when there is a Wall
                         for (int i = JumpRemaining / 3; i > 0; i--)
                         {
-                            if (!CheckCollisions(1))
+                            if (!CheckCollisions(Direction.South))
                             {
                                 // Apply Jumping
                                 for (int j = 0; j < (Blocks.Count()); j++)
@@ -711,7 +711,7 @@ namespace BelroBex
                 {
                     for (int i = AirDashRemaining / 3; i > 0; i--)
                     {
-                        if (!CheckCollisions(2))
+                        if (!CheckCollisions(Direction.East))
                         {
                             // Apply Air Dash
                             for (int j = 0; j < (Blocks.Count()); j++)
@@ -735,7 +735,7 @@ namespace BelroBex
                 {
                     for (int i = AirDashRemaining / 3; i > 0; i--)
                     {
-                        if (!CheckCollisions(3))
+                        if (!CheckCollisions(Direction.West))
                         {
                             // Apply Air Dash
                             for (int j = 0; j < (Blocks.Count()); j++)
