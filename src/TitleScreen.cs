@@ -42,7 +42,7 @@ namespace BelroBex
                         Globals.ScaleFactor--;
                         if (Globals.ScaleFactor == 0) Globals.ScaleFactor = 4;
 
-                        if (Globals.ScaleFactor == 4) Globals.ScaleFactor = Globals.ScreenSize.Y / 144f;
+                        if (Globals.ScaleFactor == 4) Globals.ScaleFactor = Globals.ScreenSize.Y / Globals.DesignResolution.Y;
 
                         Globals.RenderWindow = new Rectangle(0, 0, (int)(Globals.DesignResolution.X * Globals.ScaleFactor), (int)(Globals.DesignResolution.Y * Globals.ScaleFactor));
                         Globals.RenderWindow.X = ((int)Globals.ScreenSize.X - Globals.RenderWindow.Width) / 2;
